@@ -137,10 +137,11 @@ public static class Host
 		gt.CountDownLabel = Add<UILabel>("CountDown");
 		gt.CurrentTimeLabel = Add<UILabel>("Time");
 		gt.EB = Add<EnergyBar>("EnergyBar");
-		gm.S = Sounds("Sounds");
-		gt.S = Sounds("CountdownSounds");
+		gm.S = MakeSounds("Sounds");
+		gt.S = MakeSounds("CountdownSounds");
 		gm.BlastParticles = Make("Blast", null, false);
-		Add<CrossPromotion>("Promo").Pic = Make("Pic", GameObject.Find("Promo").transform);
+		CrossPromotion promo = Add<CrossPromotion>("Promo");
+		promo.Pic = Make("Pic", promo.transform);
 		Add<ApplovinAds>("Ads");
 	}
 
@@ -176,7 +177,7 @@ public static class Host
 		return new[] { Add<Renderer>(slot + "0", car.transform).gameObject, Add<Renderer>(slot + "1", car.transform).gameObject };
 	}
 
-	static Sounds Sounds(string name)
+	static Sounds MakeSounds(string name)
 	{
 		Sounds sounds = Add<Sounds>(name);
 		sounds.gameObject.AddComponent<AudioSource>();
