@@ -96,7 +96,7 @@ public class GameTimer : MonoBehaviour
 		CurrentTime = Time.time - startTime;
 		hours = Mathf.Floor (CurrentTime / 3600);
 		mins = Mathf.Floor (CurrentTime / 60);
-		secs = CurrentTime % 60;
+		secs = Mathf.Floor (CurrentTime % 60);
 		// For example, 75.4 s shows as "00:01:15".
 		CurrentTimeLabel.text = string.Format ("{0:00}:{1:00}:{2:00}", hours, mins, secs);
 	}
@@ -130,7 +130,7 @@ public class GameTimer : MonoBehaviour
 
         float hours = Mathf.Floor(CurrentTime / 3600);
         float mins = Mathf.Floor(CurrentTime / 60);
-        float secs = CurrentTime % 60;
+        float secs = Mathf.Floor(CurrentTime % 60);
         TimerWin.text = string.Format("{0:00}:{1:00}:{2:00}", hours, mins, secs);
 
         float BestTime = PlayerPrefs.GetFloat("BestTime", 0);
@@ -142,7 +142,7 @@ public class GameTimer : MonoBehaviour
         }
         hours = Mathf.Floor(BestTime / 3600);
         mins = Mathf.Floor(BestTime / 60);
-        secs = BestTime % 60;
+        secs = Mathf.Floor(BestTime % 60);
         TimerBestWin.text = string.Format("{0:00}:{1:00}:{2:00}", hours, mins, secs);
 
         GM.WinGame();
