@@ -15,10 +15,10 @@ public class CrossPromotion : MonoBehaviour {
 		// alter starts true, so the first call shrinks Pic and the next restores it.
 		alter = !alter;
 		if (alter)
-			iTween.ScaleTo (Pic.gameObject, iTween.Hash ("scale", Vector3.one, "islocal", true,"easetype",iTween.EaseType.easeOutCubic, "time", 1f));
+			iTween.ScaleTo (Pic, iTween.Hash ("scale", Vector3.one, "islocal", true,"easetype",iTween.EaseType.easeOutCubic, "time", 1f));
 
 		else
-			iTween.ScaleTo (Pic.gameObject, iTween.Hash ("scale", new Vector3 (0.2f, 0.2f, 1), "islocal", true,"easetype",iTween.EaseType.easeOutCubic,"time", 1f));
+			iTween.ScaleTo (Pic, iTween.Hash ("scale", new Vector3 (0.2f, 0.2f, 1), "islocal", true,"easetype",iTween.EaseType.easeOutCubic,"time", 1f));
 
 
 	}

@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour
     public void ActivateCars(bool val)
     {
         Paused = !val ;
-        int car = PlayerPrefs.GetInt("SelectedCar", 0); ;
+        int car = PlayerPrefs.GetInt("SelectedCar", 0);
         // A kinematic body ignores forces, which holds the car still while paused.
         CarsToDisplay[car].transform.FindChild("Car").rigidbody.isKinematic = !val;
         ActiveCar = CarsToDisplay[car];

@@ -83,8 +83,7 @@ public class GameTimer : MonoBehaviour
 		float hours = Mathf.Floor (timer / 3600);
 		float mins = Mathf.Floor (timer / 60);
 		float secs = timer % 60;
-        float str = timer;
-        EB.SetValueCurrent((int)str);
+        EB.SetValueCurrent((int)timer);
 		// The % operator keeps timer's sign, so secs drops to zero or below once time runs out.
 		if(secs <=0)
 		{
@@ -111,8 +110,8 @@ public class GameTimer : MonoBehaviour
         PlayerPrefs.SetFloat("TotalCash",x);
         Scores = Scores + (timer*CPNumber*10);
 		// Each checkpoint restores the full allowance.
-		timer = timer=InputOptions.SlotTime;
-        ScoreLabel.text = "" + Scores.ToString("F0");
+		timer = InputOptions.SlotTime;
+        ScoreLabel.text = Scores.ToString("F0");
         if (CPNumber >= TotalCPs)
             GameWin();
 	}
@@ -125,7 +124,7 @@ public class GameTimer : MonoBehaviour
             PlayerPrefs.SetFloat("BestCash", Scores);
             BTCash = PlayerPrefs.GetFloat("BestCash", 0);
         }
-        ScoreBestWin.text = "" + BTCash.ToString("F0");
+        ScoreBestWin.text = BTCash.ToString("F0");
         ScoreWin.text = Scores.ToString("F0");
 
         float hours = Mathf.Floor(CurrentTime / 3600);
