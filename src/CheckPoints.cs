@@ -35,10 +35,10 @@ public class CheckPoints : MonoBehaviour
 
 		if (other.transform.root.name != "Enemy" && once) {
 			// Checkpoints must be named by index, since the next one is found by the sibling name
-			// a+1.
-			int a=int.Parse(transform.name);
-			if(a < GT.TotalCP()){
-				transform.parent.FindChild((a+1)+"").gameObject.SetActive(true);
+			// index+1.
+			int index=int.Parse(transform.name);
+			if(index < GT.TotalCP()){
+				transform.parent.FindChild((index+1)+"").gameObject.SetActive(true);
 			}
 			once=false;
 			GT.INCTimer ();

@@ -57,9 +57,9 @@ public class GameManager : MonoBehaviour
 
     public void StartGame()
     {
-        int gm = PlayerPrefs.GetInt("GamePlayed", 0);
+        int gamesPlayed = PlayerPrefs.GetInt("GamePlayed", 0);
         // Help shows for the first two games; GameTimer.StartGame counts them in GamePlayed.
-        if (gm < 2)
+        if (gamesPlayed < 2)
         {
             HelpPanel.gameObject.SetActive(true);
         }

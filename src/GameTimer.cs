@@ -30,12 +30,12 @@ public class GameTimer : MonoBehaviour
     }
 
 	public void StartGame(){
-		int gm=PlayerPrefs.GetInt("GamePlayed",0);
+		int gamesPlayed=PlayerPrefs.GetInt("GamePlayed",0);
 		// For the first two games, only the counter is bumped and the countdown waits for a later
 		// GotIt call.
-		if (gm < 2) {
-			gm++;
-			PlayerPrefs.SetInt("GamePlayed",gm);
+		if (gamesPlayed < 2) {
+			gamesPlayed++;
+			PlayerPrefs.SetInt("GamePlayed",gamesPlayed);
 		}
 		else
 		{
@@ -103,11 +103,11 @@ public class GameTimer : MonoBehaviour
 	public void INCTimer ()
 	{
         CPNumber++;
-        float x= PlayerPrefs.GetFloat("TotalCash",0);
+        float totalCash= PlayerPrefs.GetFloat("TotalCash",0);
         // The reward grows with time left and checkpoint count. For example, 20 s left at the 3rd
         // checkpoint adds 20*3*10 = 600.
-        x=x+(timer*CPNumber*10);
-        PlayerPrefs.SetFloat("TotalCash",x);
+        totalCash=totalCash+(timer*CPNumber*10);
+        PlayerPrefs.SetFloat("TotalCash",totalCash);
         Scores = Scores + (timer*CPNumber*10);
 		// Each checkpoint restores the full allowance.
 		timer = InputOptions.SlotTime;
@@ -118,13 +118,13 @@ public class GameTimer : MonoBehaviour
 
     void GameWin()
     {
-        float BTCash = PlayerPrefs.GetFloat("BestCash", 0);
-        if (Scores > BTCash)
+        float BestCash = PlayerPrefs.GetFloat("BestCash", 0);
+        if (Scores > BestCash)
         {
             PlayerPrefs.SetFloat("BestCash", Scores);
-            BTCash = PlayerPrefs.GetFloat("BestCash", 0);
+            BestCash = PlayerPrefs.GetFloat("BestCash", 0);
         }
-        ScoreBestWin.text = BTCash.ToString("F0");
+        ScoreBestWin.text = BestCash.ToString("F0");
         ScoreWin.text = Scores.ToString("F0");
 
         float hours = Mathf.Floor(CurrentTime / 3600);
